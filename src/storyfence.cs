@@ -1,0 +1,54 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class storyfence : foxmovieclip
+{
+	private bool uda = false;
+
+	public storyfence()
+	{
+	}
+	
+	void OnEnable()
+	{
+		StartCoroutine(cekout());
+	}
+	private System.Collections.IEnumerator cekout()
+	{
+		if(!uda)
+		{
+			GameObject bg = GameObject.Find("background");
+
+			while(fox.scaleX(bg)>1) // wait till background loaded
+			{
+				yield return null;
+			}
+			
+			wid=7.11f;
+			
+			while(true)
+			{
+				if(wx  > -g.hscreenwid - 1)
+				{
+					fox.make ("storyfence", x - wid, 0, tr.parent);
+					uda = true;
+					break;
+				}			
+				
+				yield return null;
+			}
+			
+		}
+		
+		while(true)
+		{
+			yield return new WaitForSeconds(0.3f);
+			if(wx>g.hscreenwid + 1)
+			{
+				die();
+			}
+		}
+	}
+
+}

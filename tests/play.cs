@@ -1,0 +1,63 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// each test loads the example's scene afresh, with nothing bought, no ad ready and nothing saved
+public class play
+{
+	public play()
+	{
+		PlayerPrefs.DeleteAll();
+		AdMob.isReady = false;
+		g.adatrampoline = g.adacoach = g.adarocky = g.adalarry = g.adaduck = g.adasoap = g.adacart = g.adaburger = false;
+		g.highscore = g.coins = 0;
+		Host.errors.Clear();
+		scene.load();
+	}
+
+	public static void frames(int n, bool press = false)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			Host.mouse = press;
+			Host.frame();
+		}
+		Host.mouse = false;
+		Assert.Empty(Host.errors);
+	}
+
+	public static void tap()
+	{
+		frames(1, true);
+	}
+
+	// runs until the job is there, at most max frames
+	public static void until(Func<bool> done, int max = 1200)
+	{
+		for (int i = 0; i < max && !done(); i++) frames(1);
+		Assert.True(done());
+	}
+
+	// the run-in is over and the player bounces
+	public static void runin()
+	{
+		until(() => g.p != null && g.p.state == 1);
+	}
+
+	// what a tap now would hit first
+	public static RaycastHit2D aim()
+	{
+		return Physics2D.CircleCast(g.p.tr.position, g.p.rayradius, g.direction[0]);
+	}
+
+	// waits until a tap would land on a head, and taps
+	public static enemy taphead()
+	{
+		until(() => g.p.state == 1 && g.p.nojump == 0 && aim().collider.tag == "head");
+		enemy e = aim().collider.transform.parent.GetComponent<enemy>();
+		tap();
+		return e;
+	}
+}

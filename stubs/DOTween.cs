@@ -106,7 +106,13 @@ namespace DG.Tweening
 		{
 			Host.update += () =>
 			{
-				foreach (Tween t in tweens.ToArray()) t.step();
+				foreach (Tween t in tweens.ToArray())
+					try { t.step(); }
+					catch (Exception x)
+					{
+						t.killed = true;
+						Debug.LogException(x);
+					}
 				tweens.RemoveAll(t => t.killed);
 			};
 		}

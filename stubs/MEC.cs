@@ -14,7 +14,15 @@ namespace MovementEffects
 			Host.update += () =>
 			{
 				foreach (IEnumerator<float> e in running.ToArray())
-					if (!e.MoveNext()) running.Remove(e);
+					try
+					{
+						if (!e.MoveNext()) running.Remove(e);
+					}
+					catch (System.Exception x)
+					{
+						running.Remove(e);
+						Debug.LogException(x);
+					}
 			};
 		}
 

@@ -98,14 +98,8 @@ namespace UnityEngine
 			MethodInfo m = method(c.GetType(), name, args.Length);
 			if (m == null) return false;
 			try { m.Invoke(c, args); }
-			catch (TargetInvocationException e) { fail(e.InnerException); }
+			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
 			return true;
-		}
-
-		static void fail(Exception e)
-		{
-			errors.Add(e);
-			Console.WriteLine("exception: " + e);
 		}
 
 		internal static void send(GameObject o, string name, bool upwards)
@@ -171,7 +165,7 @@ namespace UnityEngine
 			catch (Exception e)
 			{
 				c.done = true;
-				fail(e);
+				Debug.LogException(e);
 			}
 		}
 

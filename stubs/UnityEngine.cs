@@ -265,6 +265,11 @@ namespace UnityEngine
 	{
 		public static void Log(object message) => Console.WriteLine(message);
 		public static void LogError(object message) => Console.WriteLine("error: " + message);
+		public static void LogException(Exception e)
+		{
+			Host.errors.Add(e);
+			Console.WriteLine("exception: " + e);
+		}
 		public static void Break() => Console.WriteLine("Debug.Break");
 	}
 

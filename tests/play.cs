@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -52,12 +53,22 @@ public class play
 		return Physics2D.CircleCast(g.p.tr.position, g.p.rayradius, g.direction[0]);
 	}
 
-	// waits until a tap would land on a head, and taps
-	public static enemy taphead()
+	// waits until a tap would land on a head (one with someone right behind it, for a line), and presses for frames
+	public static enemy taphead(int press = 1, bool line = false)
 	{
-		until(() => g.p.state == 1 && g.p.nojump == 0 && aim().collider.tag == "head");
-		enemy e = aim().collider.transform.parent.GetComponent<enemy>();
-		tap();
+		until(() => g.p.state == 1 && g.p.nojump == 0 && aim().collider.tag == "head" && (!line || inline(aimed()) && g.energy1 == g.energy1max));
+		enemy e = aimed();
+		frames(press, true);
 		return e;
+	}
+
+	static enemy aimed()
+	{
+		return aim().collider.transform.parent.GetComponent<enemy>();
+	}
+
+	static bool inline(enemy e)
+	{
+		return g.en.Any(n => n.x > e.x && n.x - n.hwid - (e.x + e.hwid) <= g.closerange);
 	}
 }

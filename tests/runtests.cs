@@ -12,5 +12,15 @@ public class runtests : play
 		Assert.Equal(10, g.score);
 		Assert.True(g.got > 0);
 		Assert.True(e.uda);
+		taphead(60, true);
+		Assert.True(g.headcount > 1);
+		until(() => g.p.state == 1 && g.p.nojump == 0 && aim().collider.tag == "ground");
+		tap();
+		Assert.Equal(80, g.p.state);
+		until(() => g.p.popend.activeSelf);
+		Assert.Equal(1, g.endgame);
+		endinfo end = g.p.popend.GetComponent<endinfo>();
+		until(() => end.txt1.text == g.score.ToString());
+		Assert.Equal(g.score, PlayerPrefs.GetInt("highscore"));
 	}
 }

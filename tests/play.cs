@@ -38,13 +38,27 @@ public class play
 	public static void until(Func<bool> done, int max = 1200)
 	{
 		for (int i = 0; i < max && !done(); i++) frames(1);
-		Assert.True(done());
+		Assert.True(done(), $"paused {g.paused} x {g.p?.x} xs {g.p?.xs} state {g.p?.state} y {g.p?.y} ys {g.p?.ys} next {g.nextperson} camxmax {g.camxmax} linetotal {g.linetotal}");
 	}
 
 	// the run-in is over and the player bounces
 	public static void runin()
 	{
 		until(() => g.p != null && g.p.state == 1);
+	}
+
+	// no more people are made, and those there go
+	public static void nocrowd()
+	{
+		UnityEngine.Object.FindObjectsOfType<start>()[0].enabled = false;
+		commonclass.clearenemies();
+		frames(1);
+	}
+
+	// where a tap now would land on open ground
+	public static float landing()
+	{
+		return g.p.x + (g.p.y - g.yland - g.p.rayradius) / (float)Math.Tan(Math.PI / 3);
 	}
 
 	// what a tap now would hit first
@@ -60,6 +74,12 @@ public class play
 		enemy e = aimed();
 		frames(press, true);
 		return e;
+	}
+
+	// holds on while riding a line
+	public static void ride()
+	{
+		for (int i = 0; i < 600 && g.p.state == 2; i++) frames(1, true);
 	}
 
 	static enemy aimed()

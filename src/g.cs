@@ -9,13 +9,8 @@ public static class g
 	public static Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 	// the art data: the clips, animations and pictures of the full game are not here, only the blank placeholders
 	public static Dictionary<string, object> foxclips = new Dictionary<string, object>();
-	public static Dictionary<string, object> foxpic = new Dictionary<string, object> { { "whitesquare", "whitesquare" } };
-	public static Dictionary<string, object> foxani = new Dictionary<string, object> {
-		{ "trampoline", new Dictionary<string, object> {
-			{ "zindex", new string[] { "whitesquare" } },
-			{ "whitesquare", new Dictionary<string, object> {
-				{ "x", new float[] { 0 } }, { "y", new float[] { 0 } }, { "xska", new float[] { 1 } }, { "yska", new float[] { 1 } },
-				{ "ro", new float[] { 0 } }, { "alpha", new float[] { 1 } }, { "pivotx", 0f }, { "pivoty", 0f }, { "totalframes", 1 } } } } } };
+	public static Dictionary<string, object> foxpic = new Dictionary<string, object> { { "whitesquare", "whitesquare" }, { "preacherbody1", "whitesquare" }, { "preacherbody2", "whitesquare" } };
+	public static Dictionary<string, object> foxani = new Dictionary<string, object> { { "trampoline", blank() }, { "duck", blank() }, { "helicopter", blank() } };
 	public static Dictionary<string, int> foxanidepth = new Dictionary<string, int>();
 	public static List<string> nonloopingfoxani = new List<string>();
 	public static Dictionary<string, int> sortingorders = new Dictionary<string, int> { { "all", 0 }, { "m2", 0 }, { "m3", 0 }, { "m4", 0 } };
@@ -119,6 +114,16 @@ public static class g
 	public static List<string> achievementmessage = new List<string> { "", "achievement1message", "achievement2message", "achievement3message",
 		"achievement4message", "achievement5message", "achievement6message", "achievement7message", "achievement8message", "achievement9message",
 		"achievement10message" };
+
+	// an animation of one frame: the white square
+	static Dictionary<string, object> blank()
+	{
+		return new Dictionary<string, object> {
+			{ "zindex", new string[] { "whitesquare" } },
+			{ "whitesquare", new Dictionary<string, object> {
+				{ "x", new float[] { 0 } }, { "y", new float[] { 0 } }, { "xska", new float[] { 1 } }, { "yska", new float[] { 1 } },
+				{ "ro", new float[] { 0 } }, { "alpha", new float[] { 1 } }, { "pivotx", 0f }, { "pivoty", 0f }, { "totalframes", 1 } } } };
+	}
 
 	static g()
 	{

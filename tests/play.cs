@@ -47,12 +47,24 @@ public class play
 		until(() => g.p != null && g.p.state == 1);
 	}
 
-	// no more people are made, and those there go
+	// keeps the player bouncing though no one is under it
+	public static bool aloft()
+	{
+		if (g.p.ys < 0 && g.p.y < 2) g.p.ys = g.p.jumpspeed;
+		return true;
+	}
+
+	// no more people are made, and those there go; crowd() brings start back
 	public static void nocrowd()
 	{
-		UnityEngine.Object.FindObjectsOfType<start>()[0].enabled = false;
+		g.start.gameObject.SetActive(false);
 		commonclass.clearenemies();
 		frames(1);
+	}
+
+	public static void crowd()
+	{
+		g.start.gameObject.SetActive(true);
 	}
 
 	// where a tap now would land on open ground

@@ -45,11 +45,7 @@ public class crowdtests : play
 	// the next person made, at the camera's edge, with the rules set just before; the player is kept aloft
 	static enemy next(System.Action rules)
 	{
-		until(() =>
-		{
-			if (g.p.ys < 0 && g.p.y < 2) g.p.ys = g.p.jumpspeed;
-			return g.p.state == 1 && g.p.ys > 0.1f && g.nextperson != float.PositiveInfinity;
-		});
+		until(() => aloft() && g.p.state == 1 && g.p.ys > 0.1f && g.nextperson != float.PositiveInfinity);
 		g.nextperson = g.camxmax;
 		g.linetotal = 0;
 		g.nextline = 100;

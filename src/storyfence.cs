@@ -24,6 +24,7 @@ public class storyfence : foxmovieclip
 			{
 				yield return null;
 			}
+			yield return null;
 			
 			wid=7.11f;
 			

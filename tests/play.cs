@@ -14,7 +14,10 @@ public class play
 		AdMob.isReady = false;
 		g.adatrampoline = g.adacoach = g.adarocky = g.adalarry = g.adaduck = g.adasoap = g.adacart = g.adaburger = false;
 		g.highscore = g.coins = 0;
+		g.chosenbackground = 13;
 		Host.errors.Clear();
+		foreach (GameObject n in g.notifications) UnityEngine.Object.Destroy(n);
+		g.notifications.Clear();
 		scene.load();
 	}
 
@@ -39,6 +42,17 @@ public class play
 	{
 		for (int i = 0; i < max && !done(); i++) frames(1);
 		Assert.True(done(), $"paused {g.paused} x {g.p?.x} xs {g.p?.xs} state {g.p?.state} y {g.p?.y} ys {g.p?.ys} next {g.nextperson} camxmax {g.camxmax} linetotal {g.linetotal}");
+	}
+
+	// what the game traced while it ran
+	public static string traced(System.Action run)
+	{
+		System.IO.TextWriter console = Console.Out;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		Console.SetOut(log);
+		try { run(); }
+		finally { Console.SetOut(console); }
+		return log.ToString();
 	}
 
 	// the run-in is over and the player bounces

@@ -127,6 +127,8 @@ public class jumptests : play
 		Assert.Equal(1, g.paused);
 		until(() => g.paused == 0 && g.p.ys > 0);
 		Assert.Equal(1, g.p.state);
+		crowd();
+		until(() => GameObject.Find("trampoline(Clone)") == null, 120);
 		tapat("ground");
 		Assert.Equal(80, g.p.state);
 	}

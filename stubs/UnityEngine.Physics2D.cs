@@ -47,7 +47,7 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
-		public Vector2 point, centroid;
+		public Vector2 point;
 		public float distance;
 		public Transform transform => collider?.transform;
 		public static implicit operator bool(RaycastHit2D h) => h.collider != null;
@@ -69,7 +69,7 @@ namespace UnityEngine
 				if (!slab(origin.x, d.x, b.min.x - radius, b.max.x + radius, ref t, ref hi)
 					|| !slab(origin.y, d.y, b.min.y - radius, b.max.y + radius, ref t, ref hi) || t > best.distance) continue;
 				Vector2 at = origin + d * t;
-				best = new RaycastHit2D { collider = c, centroid = at, distance = t,
+				best = new RaycastHit2D { collider = c, distance = t,
 					point = new Vector2(Mathf.Clamp(at.x, b.min.x, b.max.x), Mathf.Clamp(at.y, b.min.y, b.max.y)) };
 			}
 			return best;

@@ -156,8 +156,6 @@ namespace UnityEngine
 			Host.refresh(gameObject);
 		}
 		static float div(float a, float b) => b == 0 ? 0 : a / b;
-		public int childCount => children.Count;
-		public Transform GetChild(int i) => children[i];
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 		public Transform Find(string path)
 		{
@@ -353,7 +351,6 @@ namespace UnityEngine
 			until = Time.realtimeSinceStartup + clip.length;
 			Host.sounds.Add(clip.name);
 		}
-		public void Stop() => until = -1;
 		public void PlayOneShot(AudioClip c, float volumeScale = 1) => Host.sounds.Add(c.name);
 	}
 }

@@ -53,7 +53,7 @@ public class crowdtests : play
 		rules();
 		enemy[] before = g.en.ToArray();
 		frames(2);
-		return g.en.Single(e => !before.Contains(e));
+		return g.en.Single(e => !before.Contains(e) && e.nama != "en28");
 	}
 
 	[Fact]

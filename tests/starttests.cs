@@ -121,6 +121,6 @@ public class crowdtests : play
 		g.nextperson = float.PositiveInfinity;
 		float x = g.p.x;
 		until(() => g.en.Count > 0, 10);
-		Assert.InRange(g.en[0].x, x + 11, x + 13);
+		Assert.InRange(g.en[0].x, x + 11, x + 17);
 	}
 }

@@ -87,10 +87,16 @@ public class play
 		return g.p.x + (g.p.y - g.yland - g.p.rayradius) / (float)Math.Tan(Math.PI / 3);
 	}
 
-	// what a tap now would hit first
+	// what a tap now would hit, cast as the player casts it: the first head along any of its directions, else the last hit
 	public static RaycastHit2D aim()
 	{
-		return Physics2D.CircleCast(g.p.tr.position, g.p.rayradius, g.direction[0]);
+		RaycastHit2D hit = default;
+		foreach (Vector2 d in g.direction)
+		{
+			hit = Physics2D.CircleCast(g.p.tr.position, g.p.rayradius, d);
+			if (hit.collider.tag == "head") break;
+		}
+		return hit;
 	}
 
 	// waits until a tap would land on a head (one with someone right behind it, for a line), and presses for frames

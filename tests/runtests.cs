@@ -129,6 +129,7 @@ public class jumptests : play
 		Assert.Equal(1, g.p.state);
 		crowd();
 		until(() => GameObject.Find("trampoline(Clone)") == null, 120);
+		nocrowd();
 		tapat("ground");
 		Assert.Equal(80, g.p.state);
 	}

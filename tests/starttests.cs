@@ -42,7 +42,8 @@ public class starttests : play
 // the people start.loop makes when the rules call for them
 public class crowdtests : play
 {
-	// the next person made, at the camera's edge, with the rules set just before; the player is kept aloft
+	// the next person made, at the camera's edge, with the rules set just before (null if it went at once, as
+	// the nerd does beside a caterpillar); the player is kept aloft
 	static enemy next(System.Action rules)
 	{
 		until(() => aloft() && g.p.state == 1 && g.p.ys > 0.1f && g.nextperson != float.PositiveInfinity);
@@ -53,7 +54,7 @@ public class crowdtests : play
 		rules();
 		enemy[] before = g.en.ToArray();
 		frames(2);
-		return g.en.Single(e => !before.Contains(e) && e.nama != "en28");
+		return g.en.SingleOrDefault(e => !before.Contains(e) && e.nama != "en28");
 	}
 
 	[Fact]
@@ -62,7 +63,7 @@ public class crowdtests : play
 		runin();
 		Assert.StartsWith("bonus", next(() => g.nextbonus = g.xnow - 1).nama);
 		Assert.InRange(g.nextbonus, g.xnow + g.bonusspacing - 1, g.xnow + g.bonusspacing);
-		Assert.NotEqual("en36", next(() => g.nextcoach = g.xnow - 1).nama);
+		Assert.NotEqual("en36", next(() => g.nextcoach = g.xnow - 1)?.nama);
 		g.adacoach = g.adarocky = g.adacart = true;
 		enemy coach = next(() => g.nextcoach = g.xnow - 1);
 		Assert.Equal("en36", coach.nama);
@@ -70,7 +71,7 @@ public class crowdtests : play
 		Assert.NotNull(coach.highlight);
 		Assert.Equal("en37", next(() => g.nextrocky = g.xnow - 1).nama);
 		Assert.Contains(next(() => g.nextmovingenemy = g.enemycount).nama, g.movingenemytype);
-		Assert.NotEqual("bonus9", next(() => g.nextcart = g.xnow - 1).nama);
+		Assert.NotEqual("bonus9", next(() => g.nextcart = g.xnow - 1)?.nama);
 		Assert.Equal("bonus9", next(() => { g.nextcart = g.xnow - 1; g.energy1 = 10; }).nama);
 	}
 

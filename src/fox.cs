@@ -432,8 +432,9 @@ public static class fox
 	public static void playbackgroundmusic(string nama, float volume, bool restart, float delay, bool fadein, float fadetime)
 	{
 		AudioSource music = source("music");
-		if (!restart && music.isPlaying && music.clip.name == sound(nama).name) return;
-		music.clip = sound(nama);
+		AudioClip clip = sound(nama);
+		if (!restart && music.isPlaying && music.clip.name == clip.name) return;
+		music.clip = clip;
 		music.loop = true;
 		music.volume = fadein ? 0 : volume;
 		music.Play();

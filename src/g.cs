@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 // the game's global state
@@ -137,5 +138,18 @@ public static class g
 			allwid[nama] = 1.5f;
 			allhei[nama] = 1.8f;
 		}
+		// the acts' blank placeholders: the players', and each person's own act and its hit acts, which play once
+		foreach (string nama in playernames)
+			foreach (string act in new[] { "crash", "crash2", "roof", "land", "jump", "alan", "run" }) foxpic[nama + act] = "whitesquare";
+		people.AddMany("pencil2", "alphabet", "butterfly");
+		foreach (string act in people.SelectMany(nama => new[] { nama + "hit", nama + "hitcar" }))
+		{
+			foxani[act] = blank();
+			nonloopingfoxani.Add(act);
+		}
+		people.AddRange(voidenemytype);
+		people.AddRange(storypeopletype);
+		people.Add("en101");
+		foreach (string nama in people) foxpic[nama] = "whitesquare";
 	}
 }

@@ -13,6 +13,8 @@ public class runtests : play
 		Assert.Equal(10, g.score);
 		Assert.True(g.got > 0);
 		Assert.True(e.uda);
+		Assert.Equal(e.nama + "hit", e.act);
+		until(() => e.act == e.nama, 3);
 		taphead(60, true);
 		Assert.True(g.headcount > 1);
 		until(() => g.p.state == 1 && g.p.nojump == 0 && aim().collider.tag == "ground");
@@ -144,8 +146,10 @@ public class jumptests : play
 		until(() => g.p.buttoncontinue.activeSelf);
 		Assert.Equal("Continue? 5", g.p.continuetext.text);
 		until(() => g.p.continuetext.text == "Continue? 4");
+		enemy bin = fox.make("garbage", g.p.x + 5, g.ylandnormal).GetComponent<enemy>();
 		g.p.buttoncontinue.GetComponent<tk2dUIItem>().SimulateClick();
 		until(() => g.p.state == 1);
+		Assert.False(bin.uda);
 		Assert.True(g.p.popgoal == null);
 		Assert.Equal(0, g.endgame);
 

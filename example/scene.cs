@@ -209,7 +209,7 @@ public static class scene
 		foreach (string nama in new[] { "simplecloud", "tree1", "tree2", "voidrock", "storyfence", "storyhouse", "storypeople", "storystreet", "storytree",
 			"beam", "trampoline", "voidportal" })
 			piece(prefab(nama), nama);
-		foreach (string nama in new[] { "highlight", "pausescreen" }) sprite(prefab(nama));
+		sprite(prefab("highlight"));
 		foreach (string nama in new[] { "UFO", "alanflyaway", "bonus4fly", "bigcoins", "coinrain", "fxbounce", "fxbounce2", "fxhit", "fxhitpencil",
 			"fxexplosion1", "fxboost", "fxbutterflies", "fxheart", "fxtrampoline", "fxrotatingrays2" })
 		{
@@ -271,6 +271,9 @@ public static class scene
 		popweblink pw = o.AddComponent<popweblink>();
 		pw.button1 = button(obj("open", o), null, "");
 		pw.button2 = button(obj("cancel", o), null, "");
+		o = prefab("pausescreen");
+		o.AddComponent<pausescreen>();
+		button(obj("close", o), o, "close");
 		o = prefab("shopcoins");
 		o.AddComponent<shopcoins>().txt = text(o, "text");
 	}

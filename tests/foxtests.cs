@@ -161,21 +161,23 @@ public class foxtests : play
 	}
 
 	[Fact]
-	public void leaving_the_app_opens_the_pause_screen_and_pausing_stops_the_game()
+	public void leaving_the_app_opens_the_pause_screen_which_stops_the_game_until_it_is_closed()
 	{
 		runin();
 		Host.pause(true);
-		Assert.NotNull(GameObject.Find("pausescreen(Clone)"));
-		fox.pausegame(true);
+		GameObject screen = GameObject.Find("pausescreen(Clone)");
+		Assert.Equal(1, g.paused);
+		Host.pause(true);
+		Assert.Single(Object.FindObjectsOfType<pausescreen>());
 		float x = g.p.x;
 		frames(10);
 		Assert.Equal(x, g.p.x);
-		fox.pausegame(false);
+		screen.transform.Find("close").GetComponent<tk2dUIItem>().SimulateClick();
+		Assert.Equal(0, g.paused);
 		frames(1);
 		Assert.True(g.p.x > x);
+		Assert.True(screen == null);
 		g.endgame = 1;
-		Object.Destroy(GameObject.Find("pausescreen(Clone)"));
-		frames(1);
 		Host.pause(true);
 		Assert.Null(GameObject.Find("pausescreen(Clone)"));
 	}

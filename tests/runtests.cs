@@ -122,6 +122,8 @@ public class jumptests : play
 		g.adatrampoline = true;
 		scene.load();
 		runin();
+		Host.pause(true);
+		GameObject.Find("pausescreen(Clone)").transform.Find("close").GetComponent<tk2dUIItem>().SimulateClick();
 		nocrowd();
 		tapat("ground");
 		Assert.Equal(0, g.trampoline);

@@ -436,7 +436,7 @@ public class start:foxmovieclip
 	{
 		if(g.nextperson<g.camxmax+1)
 		{
-			fox.make ("pencil2", g.nextperson, g.ylandnormal + 1);
+			fox.make ("pencil2", g.nextperson, g.pencily);
 			g.nextperson = float.PositiveInfinity;
 		}
 	}

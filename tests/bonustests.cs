@@ -43,7 +43,7 @@ public class bonustests : play
 	}
 
 	[Fact]
-	public void bonus2_lifts_the_player_into_space_over_rows_of_invaders()
+	public void bonus2_lifts_the_player_into_space_onto_rows_of_invaders_that_pay_and_clear_the_stage()
 	{
 		hit("bonus2");
 		Assert.Equal(7, g.p.state);
@@ -56,9 +56,20 @@ public class bonustests : play
 		float gap = follower.leader.transform.position.x - follower.x;
 		frames(30);
 		Assert.Equal(gap, follower.leader.transform.position.x - follower.x, 3);
-		int score = g.score;
+		int score = g.score, got = g.got;
 		until(() => g.score > score && g.p.state == 2);
-		Assert.True(g.got > 0);
+		Assert.Equal(12, g.bgnow);
+		Assert.Equal(30, g.spaceenemycount);
+		Assert.Equal(got + 50, g.got);
+		frames(1);
+		rows = UnityEngine.Object.FindObjectsOfType<movinginvader>();
+		Assert.Equal(30, rows.Length);
+		foreach (movinginvader i in rows) i.hit();
+		Assert.Equal(got + 31 * 50 + g.spaceclearbonus, g.got);
+		Assert.NotNull(GameObject.Find("popstageclear(Clone)"));
+		until(() => g.bgnow == 1);
+		frames(1);
+		Assert.Null(GameObject.Find("popstageclear(Clone)"));
 	}
 
 	[Fact]
@@ -121,6 +132,10 @@ public class bonustests : play
 		until(() => g.bgnow == 14);
 		frames(2);
 		Assert.True(g.en.Count(e => e.nama == "pencil2") >= 20);
+		float y = g.en.First(e => e.nama == "pencil2").y;
+		until(() => g.en.Count(e => e.nama == "pencil2") > 25);
+		Assert.All(g.en.Where(e => e.nama == "pencil2"), e => Assert.Equal(y, e.y));
+		Assert.Equal("pencil2", taphead().nama);
 		scene.load();
 		hit("bonus8");
 		Assert.Equal(9, g.p.state);

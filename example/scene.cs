@@ -43,32 +43,34 @@ public static class scene
 
 		p.background = obj("background", null);
 		p.background1 = obj("background1", null);
-		p.clouds1 = layer(p.background1, "clouds1", "simplecloud", 0, 0);
+		p.clouds1 = layer(p.background1, "clouds1", null, 0, 0);
 		p.clouds2 = layer(p.background1, "clouds2", null, 0, 0);
 		p.houses = layer(p.background1, "houses", null, 0, 0);
 		p.fences = layer(p.background1, "fences", null, 0, 0);
 		p.trees1 = layer(p.background1, "trees1", "tree1", 0, 1);
 		p.trees2 = layer(p.background1, "trees2", "tree2", 0, 2);
 		p.background2 = obj("background2", null);
-		p.parkclouds1 = layer(p.background2, "parkclouds1", "simplecloud", 0, 0);
+		p.parkclouds1 = layer(p.background2, "parkclouds1", null, 0, 0);
 		p.parkclouds2 = layer(p.background2, "parkclouds2", null, 0, 0);
 		p.parkgrass1 = layer(p.background2, "parkgrass1", null, 0, 0);
 		p.parkgrass2 = layer(p.background2, "parkgrass2", null, 0, 0);
 		p.parktrees1 = layer(p.background2, "parktrees1", "tree1", 0, 1);
 		p.parktrees2 = layer(p.background2, "parktrees2", "tree2", 0, 2);
 		p.background3 = obj("background3", null);
-		p.desertclouds1 = layer(p.background3, "desertclouds1", "simplecloud", 0, 0);
+		p.desertclouds1 = layer(p.background3, "desertclouds1", null, 0, 0);
 		p.desertclouds2 = layer(p.background3, "desertclouds2", null, 0, 0);
 		p.deserthills = layer(p.background3, "deserthills", null, 0, 0);
 		p.desertland1 = layer(p.background3, "desertland1", null, 0, 0);
 		p.desertland2 = layer(p.background3, "desertland2", null, 0, 0);
 		p.background4 = obj("background4", null);
-		p.fairclouds1 = layer(p.background4, "fairclouds1", "simplecloud", 0, 0);
+		p.fairclouds1 = layer(p.background4, "fairclouds1", null, 0, 0);
 		p.fairclouds2 = layer(p.background4, "fairclouds2", null, 0, 0);
 		p.fair1 = layer(p.background4, "fair1", null, 0, 0);
 		p.fairtree1 = layer(p.background4, "fairtree1", "tree1", 0, 1);
 		p.fairtree2 = layer(p.background4, "fairtree2", "tree2", 0, 2);
 		p.background5 = obj("background5", null);
+		// the clouds of each earth background stand still in its sky, which the player's background moves leave alone
+		foreach (GameObject bg in new[] { p.background1, p.background2, p.background3, p.background4, p.background5 }) layer(bg, "sky", "simplecloud", 0, 0);
 		p.backgroundvoid = obj("backgroundvoid", null);
 		p.void1 = layer(p.backgroundvoid, "void1", "voidrock", 0, 2);
 		p.backgroundspace = obj("backgroundspace", null);
@@ -185,7 +187,8 @@ public static class scene
 		float wid = g.allwid.ContainsKey(nama) ? g.allwid[nama] : 1.5f, hei = g.allhei.ContainsKey(nama) ? g.allhei[nama] : 1.8f;
 		sprite(o, wid, hei);
 		box(obj("headcollider", o), "head", 0, hei - 0.1f, 0.8f * wid, 0.2f);
-		if (nama == "en15" || nama == "en40") box(obj("attack", o), "enemyattack", 0, hei / 2, 0.5f * wid, 0.6f * hei);
+		// the high obstacle stands tall above the head
+		if (nama == "en15" || nama == "en40") box(obj("attack", o), "enemyattack", 0, 1.5f * hei, 0.5f * wid, hei);
 		return o.AddComponent<T>();
 	}
 

@@ -19,6 +19,9 @@ public class play
 		foreach (GameObject n in g.notifications) UnityEngine.Object.Destroy(n);
 		g.notifications.Clear();
 		scene.load();
+		// the high obstacles crash a player who flies into them: only the tests that make them meet them
+		g.enemytype.Remove("en15");
+		g.enemytype.Remove("en40");
 	}
 
 	public static void frames(int n, bool press = false)

@@ -109,10 +109,11 @@ public class jumptests : play
 		scene.load();
 		runin();
 		nocrowd();
-		until(() => System.Math.Abs(g.p.ys) < 0.004f && g.p.nojump == 0);
-		fox.make("en15", g.p.x, g.p.y - 0.3f);
-		until(() => g.p.xs == 0, 3);
+		until(() => aloft() && g.p.nojump == 0 && g.p.ys > 0 && g.p.y > 1.5f && g.p.y < 2.5f);
+		fox.make("en15", g.p.x + 1, g.ylandnormal);
+		until(() => g.p.xs == 0, 30);
 		Assert.False(g.p.coll.activeSelf);
+		Assert.Contains("sounds/zpunch4", Host.sounds);
 		until(() => g.p.state == 80);
 	}
 

@@ -21,8 +21,11 @@ public class scenerytests : play
 		tree1 next = UnityEngine.Object.FindObjectsOfType<tree1>().Where(t => t.x > first.x).OrderBy(t => t.x).First();
 		Assert.Equal(first.x + first.wid, next.x, 2);
 		Assert.All(UnityEngine.Object.FindObjectsOfType<tree1>(), t => Assert.True(t.wx < g.camxmax + 3 + t.wid + 0.2f));
+		simplecloud cloud = UnityEngine.Object.FindObjectsOfType<simplecloud>().OrderBy(c => c.wx).First();
 		until(() => first == null, 600);
 		Assert.True(g.camxmin > 0);
+		until(() => aloft() && cloud == null && g.camxmin > 60, 900);
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType<simplecloud>(), c => c.wx > g.camxmin && c.wx < g.camxmax);
 
 		g.chosenbackground = 16;
 		scene.load();

@@ -189,6 +189,8 @@ public static class scene
 		box(obj("headcollider", o), "head", 0, hei - 0.1f, 0.8f * wid, 0.2f);
 		// the high obstacle stands tall above the head
 		if (nama == "en15" || nama == "en40") box(obj("attack", o), "enemyattack", 0, 1.5f * hei, 0.5f * wid, hei);
+		// a pencil's body under its tip is the pencil world's high obstacle
+		if (nama == "pencil2") box(obj("attack", o), "enemyattack", 0, 0.5f * hei - 0.1f, 0.5f * wid, hei - 0.2f);
 		return o.AddComponent<T>();
 	}
 

@@ -119,7 +119,7 @@ public class bonustests : play
 	}
 
 	[Fact]
-	public void bonus6_7_and_8_switch_to_butterflies_pencils_and_paper()
+	public void bonus6_7_and_8_switch_to_butterflies_pencils_and_paper_whose_pencil_bodies_crash_back_to_earth()
 	{
 		hit("bonus6");
 		Assert.Equal(10, g.p.state);
@@ -136,6 +136,15 @@ public class bonustests : play
 		until(() => g.en.Count(e => e.nama == "pencil2") > 25);
 		Assert.All(g.en.Where(e => e.nama == "pencil2"), e => Assert.Equal(y, e.y));
 		Assert.Equal("pencil2", taphead().nama);
+		// taps that reach no tip but a pencil's body: one crashes (unless a tip bounces him first), drops straight and goes back to earth
+		Host.sounds.Clear();
+		for (int i = 0; i < 1200 && g.p.xs > 0; i++) frames(1, g.p.state == 1 && g.p.nojump == 0 && aim().collider.tag == "enemyattack");
+		Assert.Contains("sounds/zpunch4", Host.sounds);
+		Assert.Equal(0, g.p.xs);
+		until(() => g.bgnow == g.bgstart);
+		Assert.Contains("sounds/zback2earth", Host.sounds);
+		runin();
+		Assert.StartsWith("en", taphead().nama);
 		scene.load();
 		hit("bonus8");
 		Assert.Equal(9, g.p.state);

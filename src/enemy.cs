@@ -125,9 +125,9 @@ public class enemy : foxmovieclip
 	{
 		
 		flipX=-1;
-		g.en.Add(this);
 		if(g.en.Count>0 && x>g.en[g.en.Count-1].x)
 			g.lastperson=this;
+		g.en.Add(this);
 		energy=energymax=100;
 		if(!g.uphigh)
 		{

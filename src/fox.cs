@@ -263,6 +263,10 @@ public static class fox
 		sprite.color = c;
 	}
 
+	// the colour a sprite had before the flashes on it began, and how many of them run
+	static Dictionary<tk2dBaseSprite, Color> flashback = new Dictionary<tk2dBaseSprite, Color>();
+	static Dictionary<tk2dBaseSprite, int> flashes = new Dictionary<tk2dBaseSprite, int>();
+
 	// flashes between two tints for a while, then back to the colour it had
 	public static void tintflash(tk2dBaseSprite sprite, Color c1, Color c2, float waktu)
 	{
@@ -271,19 +275,28 @@ public static class fox
 
 	static IEnumerator flash(tk2dBaseSprite sprite, Color c1, Color c2, float waktu)
 	{
-		Color back = sprite.color;
+		if (!flashes.ContainsKey(sprite))
+		{
+			flashes[sprite] = 0;
+			flashback[sprite] = sprite.color;
+		}
+		flashes[sprite]++;
+		Color back = flashback[sprite];
 		for (int i = 0; i * 0.1f < waktu && sprite; i++)
 		{
 			tint(sprite, isEven(i) ? c1 : c2);
 			yield return new WaitForSeconds(0.1f);
 		}
+		if (--flashes[sprite] > 0) yield break;
+		flashes.Remove(sprite);
+		flashback.Remove(sprite);
 		if (sprite) sprite.color = back;
 	}
 
 	// a pop: from a little smaller to its scale times animation, with an elastic ease
 	public static void jiggle(Transform objek, float tweenduration, float animation, float easeovershoot, int cekfx = 1, bool rel = false, float delay = 0)
 	{
-		objek.DOKill();
+		objek.DOKill(true);
 		Vector3 ska = objek.localScale * animation;
 		objek.localScale = ska * easeovershoot;
 		objek.DOScale(ska, tweenduration).SetEase(Ease.OutElastic).SetDelay(delay);
@@ -434,10 +447,11 @@ public static class fox
 		AudioSource music = source("music");
 		AudioClip clip = sound(nama);
 		if (!restart && music.isPlaying && music.clip.name == clip.name) return;
+		DOTween.Kill(music);
 		music.clip = clip;
 		music.loop = true;
 		music.volume = fadein ? 0 : volume;
 		music.Play();
-		if (fadein) DOTween.To(() => music.volume, v => music.volume = v, volume, fadetime).SetDelay(delay);
+		if (fadein) DOTween.To(() => music.volume, v => music.volume = v, volume, fadetime).SetDelay(delay).SetId(music);
 	}
 }

@@ -54,7 +54,7 @@ public class foxmovieclip : MonoBehaviour {
 
 	protected float _flipX;
 	protected float _flipY;
-	protected Color _tint;
+	protected Color _tint = Color.white;
 	protected Shader _shader;
 
 	//inspector

@@ -34,6 +34,17 @@ namespace DG.Tweening
 		public Tween OnComplete(TweenCallback c) { complete = c; return this; }
 		public void Kill() => killed = true;
 
+		// jumps to where it ends and calls back, as a kill with complete does; endless loops have no end
+		internal void end()
+		{
+			if (killed || loops == -1) return;
+			if (!begun) begin?.Invoke(relative);
+			begun = true;
+			apply(at(loops * duration));
+			killed = true;
+			complete?.Invoke();
+		}
+
 		internal void step()
 		{
 			if (killed || !playing) return;
@@ -140,7 +151,11 @@ namespace DG.Tweening
 
 		public static void Kill(object id, bool complete = false)
 		{
-			foreach (Tween t in tweens.Where(t => Equals(t.id, id) || Equals(t.target, id))) t.Kill();
+			foreach (Tween t in tweens.Where(t => Equals(t.id, id) || Equals(t.target, id)).ToArray())
+			{
+				if (complete) t.end();
+				t.Kill();
+			}
 		}
 
 		public static void Play(object id)
@@ -191,6 +206,6 @@ namespace DG.Tweening
 			DOTween.make(text, () => text.color.a, a => text.color = new Color(text.color.r, text.color.g, text.color.b, a), end, duration,
 				(a, b, f) => a + (b - a) * f, (a, b) => a + b);
 
-		public static void DOKill(this Component target) => DOTween.Kill(target);
+		public static void DOKill(this Component target, bool complete = false) => DOTween.Kill(target, complete);
 	}
 }

@@ -20,6 +20,7 @@ public class foxtests : play
 		frames(1);
 		foxmovieclip mc = clip();
 		mc.act = "whitesquare";
+		Assert.Equal(Color.white, mc.sprite.color);
 		GameObject pic = mc.actgo;
 		Assert.NotNull(pic.GetComponent<foxpicture>());
 		mc.act = "trampoline";
@@ -149,6 +150,14 @@ public class foxtests : play
 		until(() => Host.sounds.Contains("sounds/zlater"), 15);
 		frames(1);
 		Assert.Null(GameObject.Find("foxdelayedsound"));
+		// a track that fades in after another's fade-in began is silent until its own delay is over
+		fox.playbackgroundmusic("zloop5", 1f, false, 0.3f, true, 0.3f);
+		AudioSource music = GameObject.Find("__foxcall").transform.Find("music").GetComponent<AudioSource>();
+		frames(27);
+		fox.playbackgroundmusic("zloop2", 1f, false, 0.3f, true, 0.3f);
+		frames(10);
+		Assert.Equal(0, music.volume);
+		until(() => music.volume == 1, 30);
 	}
 
 	static void foxgrid_kill(GameObject made)

@@ -23,6 +23,13 @@ public class hudtests : play
 		Assert.Equal(1f, bar.bar.scale.x, 2);
 		Assert.Equal(fox.hex2color("58FF2E").g, bar.bar.color.g);
 		Assert.Equal(1f, bar.bar.color.a);
+		// a boost while the last one still flashes the frame leaves it as it was
+		Color frame = bar.frame.color;
+		bar.energyboost();
+		frames(40);
+		bar.energyboost();
+		frames(120);
+		Assert.Equal(frame, bar.frame.color);
 	}
 
 	[Fact]
@@ -52,13 +59,20 @@ public class hudtests : play
 	{
 		runin();
 		GameObject stats = GameObject.Find("statistics");
-		Assert.Equal(string.Empty, stats.transform.Find("multiplier").GetComponent<TMPro.TextMeshPro>().text);
+		Transform multi = stats.transform.Find("multiplier");
+		Vector3 size = multi.localScale;
+		Assert.Equal(string.Empty, multi.GetComponent<TMPro.TextMeshPro>().text);
 		taphead();
 		g.multiplier = 2;
 		frames(1);
 		Assert.Equal("10", stats.transform.Find("score").GetComponent<TMPro.TextMeshPro>().text);
 		Assert.Equal("<sprite=3>" + g.got, stats.transform.Find("coins").GetComponent<TMPro.TextMeshPro>().text);
-		Assert.Equal("x2", stats.transform.Find("multiplier").GetComponent<TMPro.TextMeshPro>().text);
+		Assert.Equal("x2", multi.GetComponent<TMPro.TextMeshPro>().text);
+		// a new multiplier before the last one's pop is over pops back to the same size
+		frames(8);
+		g.multiplier = 3;
+		frames(100);
+		Assert.Equal(size.x, multi.localScale.x, 3);
 	}
 
 	[Fact]

@@ -42,6 +42,7 @@ public class owntests : play
 		List<enemy> byx = g.en.OrderBy(e => e.x).ToList();
 		Assert.Same(byx[byx.Count - 1], commonclass.lastperson());
 		Assert.Same(byx[byx.Count - 2], commonclass.onebeforelast());
+		Assert.Same(byx[byx.Count - 1], g.lastperson);
 		float xx = byx[1].x;
 		commonclass.removepeopleafter(xx);
 		Assert.All(g.en, e => Assert.True(e.x - e.hwid <= xx));

@@ -32,7 +32,7 @@ public class endinfo : foxmovieclip
 		StartCoroutine(begin());
 	}
 
-	System.Collections.IEnumerator begin()
+	IEnumerator begin()
 	{
 		var stats=fox.find("statistics");
 		if(stats!=null)

@@ -105,7 +105,7 @@ public class followplayer : foxmovieclip
 	#region Unused
 	void swaycamera()
 	{
-		DG.Tweening.DOTween.Kill("xspace",false);
+		DOTween.Kill("xspace",false);
 		xspace=1f; //nilai di awal
 		DOTween.To(()=>{return xspace;},(float x)=>{xspace=x;},2f,1f).SetLoops(-1,LoopType.Yoyo).SetId("xspace");
 	}

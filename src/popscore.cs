@@ -3,8 +3,6 @@ using UnityEngine;
 public class popscore:popmessage{
 public float skor=100;
 
-public popscore() : base() {}
-
 public override void started(){
 tmp.text=skor+"<size=0.1> </size><sprite=1>";
 }

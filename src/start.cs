@@ -1,9 +1,8 @@
+using UnityEngine;
+using System.Collections;
+
 public class start:foxmovieclip
 {
-	public start()
-	{
-	}
-
 	override public void awaken()
 	{		
 		fox.cekscreenextents();
@@ -160,9 +159,9 @@ public class start:foxmovieclip
 		}
 
 		g.direction.Clear();		
-		g.direction.Add(UnityEngine.Quaternion.Euler (0, 0, -60) * UnityEngine.Vector3.right);
-		g.direction.Add(UnityEngine.Quaternion.Euler (0, 0, -59) * UnityEngine.Vector3.right);
-		g.direction.Add(UnityEngine.Quaternion.Euler (0, 0, -61) * UnityEngine.Vector3.right);
+		g.direction.Add(Quaternion.Euler (0, 0, -60) * Vector3.right);
+		g.direction.Add(Quaternion.Euler (0, 0, -59) * Vector3.right);
+		g.direction.Add(Quaternion.Euler (0, 0, -61) * Vector3.right);
 
 		if(g.playername.Contains("p1"))
 		{
@@ -202,7 +201,7 @@ public class start:foxmovieclip
 
 		StartCoroutine(cekempty());
 	}
-	private System.Collections.IEnumerator cekempty()
+	private IEnumerator cekempty()
 	{
 		while(g.jumpcount == 0)
 		{
@@ -352,7 +351,7 @@ public class start:foxmovieclip
 				b = false;
 			}
 
-			if(g.bgnow>10 || UnityEngine.GameObject.Find("bonus4fly(Clone)") || UnityEngine.GameObject.Find("bonus5run(Clone)"))
+			if(g.bgnow>10 || GameObject.Find("bonus4fly(Clone)") || GameObject.Find("bonus5run(Clone)"))
 			{
 				b=false;
 			}
@@ -383,7 +382,7 @@ public class start:foxmovieclip
 			{
 				fox.make (fox.getrandom<string>(g.flyingenemytype, "flyingenemytype"), g.camxmax+3, 4.8f);
 				g.nexthelicopter = g.xnow + g.helicopterspacing + fox.randomf(20);
-				g.helicopterspacing = UnityEngine.Mathf.Max(g.helicopterspacingmin, g.helicopterspacing - 2);
+				g.helicopterspacing = Mathf.Max(g.helicopterspacingmin, g.helicopterspacing - 2);
 			}
 			else
 			{
@@ -448,7 +447,7 @@ public class start:foxmovieclip
 			g.nextperson = float.PositiveInfinity;
 		}
 		
-		g.nobutterflysfx = UnityEngine.Mathf.Max(0, g.nobutterflysfx - 1);
+		g.nobutterflysfx = Mathf.Max(0, g.nobutterflysfx - 1);
 	}
 	private void makespaceinvaders()
 	{		
@@ -456,10 +455,10 @@ public class start:foxmovieclip
 		float x = g.p.x - 18;
 		float spacing = 1;
 
-		UnityEngine.GameObject prev = null;
+		GameObject prev = null;
 		for(int j=i;j>0;j--)
 		{
-			UnityEngine.GameObject go = fox.make ("en101", x + j*spacing, g.ylandnormal + 0.6f);
+			GameObject go = fox.make ("en101", x + j*spacing, g.ylandnormal + 0.6f);
 			if(prev)
 			{
 				go.GetComponent<movinginvader>().leader = prev;
@@ -470,7 +469,7 @@ public class start:foxmovieclip
 		prev = null;
 		for(int j=i-1;j>0;j--)
 		{
-			UnityEngine.GameObject go = fox.make ("en101", x + j*spacing + 0.5f*spacing, g.ylandnormal + 1.8f);
+			GameObject go = fox.make ("en101", x + j*spacing + 0.5f*spacing, g.ylandnormal + 1.8f);
 			if(prev)
 			{
 				go.GetComponent<movinginvader>().leader = prev;
@@ -584,11 +583,11 @@ public class start:foxmovieclip
 					{
 						// special bonus person
 						g.nextbonus = g.xnow + g.bonusspacing;
-						g.nextcart = UnityEngine.Mathf.Max(g.xnow + 10, g.nextcart);
-						g.nextrocky = UnityEngine.Mathf.Max(g.xnow + 11, g.nextrocky);
-						g.nextcoach = UnityEngine.Mathf.Max(g.xnow + 12, g.nextcoach);
+						g.nextcart = Mathf.Max(g.xnow + 10, g.nextcart);
+						g.nextrocky = Mathf.Max(g.xnow + 11, g.nextrocky);
+						g.nextcoach = Mathf.Max(g.xnow + 12, g.nextcoach);
 
-						g.nextmovingenemy = UnityEngine.Mathf.Max(g.nextmovingenemy, g.enemycount + 10);
+						g.nextmovingenemy = Mathf.Max(g.nextmovingenemy, g.enemycount + 10);
 
 						nama = fox.getrandom<string>(g.bonustype, "bonustype");
 
@@ -601,25 +600,25 @@ public class start:foxmovieclip
 					{
 						nama = "en36";
 						g.nextcoach = g.xnow + g.coachspacing;
-						g.nextbonus = UnityEngine.Mathf.Max(g.xnow + 10, g.nextbonus);
-						g.nextrocky = UnityEngine.Mathf.Max(g.xnow + 15, g.nextrocky);
+						g.nextbonus = Mathf.Max(g.xnow + 10, g.nextbonus);
+						g.nextrocky = Mathf.Max(g.xnow + 15, g.nextrocky);
 					}
 					else if(g.adarocky && g.nextrocky < g.xnow)
 					{
 						nama = "en37";
 						g.nextrocky = g.xnow + g.rockyspacing;
-						g.nextbonus = UnityEngine.Mathf.Max(g.xnow + 10, g.nextbonus);
-						g.nextcoach = UnityEngine.Mathf.Max(g.xnow + 15, g.nextcoach);
+						g.nextbonus = Mathf.Max(g.xnow + 10, g.nextbonus);
+						g.nextcoach = Mathf.Max(g.xnow + 15, g.nextcoach);
 					}
 					else if(g.enemycount >= g.nextmovingenemy && g.p.ys>0.08f)
 					{
 						g.nextmovingenemy =  g.enemycount + g.movingenemyspacing + fox.random(10);
 
-						g.nextbonus = UnityEngine.Mathf.Max(g.nextbonus, g.xnow+12);
-						g.nextrocky = UnityEngine.Mathf.Max(g.xnow + 13, g.nextrocky);
-						g.nextcoach = UnityEngine.Mathf.Max(g.xnow + 14, g.nextcoach);
+						g.nextbonus = Mathf.Max(g.nextbonus, g.xnow+12);
+						g.nextrocky = Mathf.Max(g.xnow + 13, g.nextrocky);
+						g.nextcoach = Mathf.Max(g.xnow + 14, g.nextcoach);
 
-						g.nextcart = UnityEngine.Mathf.Max(g.xnow + 10, g.nextcart);
+						g.nextcart = Mathf.Max(g.xnow + 10, g.nextcart);
 
 						nama = fox.getrandom<string>(g.movingenemytype, "movingenemytype");
 					}
@@ -630,10 +629,10 @@ public class start:foxmovieclip
 							g.nextcart += g.cartspacing;
 							g.cartskipcount = 0;
 
-							g.nextbonus = UnityEngine.Mathf.Max(g.xnow+10, g.nextbonus);
-							g.nextrocky = UnityEngine.Mathf.Max(g.xnow + 11, g.nextrocky);
-							g.nextcoach = UnityEngine.Mathf.Max(g.xnow + 12, g.nextcoach);
-							g.nextmovingenemy = UnityEngine.Mathf.Max(g.nextmovingenemy, g.enemycount + 5);
+							g.nextbonus = Mathf.Max(g.xnow+10, g.nextbonus);
+							g.nextrocky = Mathf.Max(g.xnow + 11, g.nextrocky);
+							g.nextcoach = Mathf.Max(g.xnow + 12, g.nextcoach);
+							g.nextmovingenemy = Mathf.Max(g.nextmovingenemy, g.enemycount + 5);
 
 							nama = "bonus9";
 						}
@@ -658,7 +657,7 @@ public class start:foxmovieclip
 			}
 			
 			
-			UnityEngine.GameObject go = fox.make(nama, g.nextperson + 0.5f*wid, g.ylandnormal);
+			GameObject go = fox.make(nama, g.nextperson + 0.5f*wid, g.ylandnormal);
 			enemy e2 = go.GetComponent<enemy>();
 			e2.inline=inline;
 			e2.linenum = g.linetotal;
@@ -691,7 +690,7 @@ public class start:foxmovieclip
 	}
 	protected void OnApplicationPause(bool pause)
 	{
-		if (pause && g.paused == 0 && g.endgame == 0 && UnityEngine.GameObject.Find("adreward(Clone)") == null)
+		if (pause && g.paused == 0 && g.endgame == 0 && GameObject.Find("adreward(Clone)") == null)
 		{
 			fox.make ("pausescreen", 0, 0, g.stats);
 		}

@@ -14,9 +14,6 @@ public class statistics : foxmovieclip
 
 	private float energynow;
 	
-	public statistics()
-	{
-	}
 	public override void started()
 	{
 		scorenow=coinsnow=-999;

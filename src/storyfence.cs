@@ -6,15 +6,11 @@ public class storyfence : foxmovieclip
 {
 	private bool uda = false;
 
-	public storyfence()
-	{
-	}
-	
 	void OnEnable()
 	{
 		StartCoroutine(cekout());
 	}
-	private System.Collections.IEnumerator cekout()
+	private IEnumerator cekout()
 	{
 		if(!uda)
 		{

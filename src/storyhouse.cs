@@ -6,15 +6,11 @@ public class storyhouse : foxmovieclip
 {
 	private bool uda = false;
 
-	public storyhouse()
-	{
-	}
-	
 	void OnEnable()
 	{
 		StartCoroutine(cekout());
 	}
-	private System.Collections.IEnumerator cekout()
+	private IEnumerator cekout()
 	{
 		if(!uda)
 		{

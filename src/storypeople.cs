@@ -7,16 +7,13 @@ public class storypeople : foxmovieclip
 	private string nama;
 	private float ska;
 	private bool uda = false;
-	public storypeople()
-	{
-	}
 	public override void started()
 	{
 		ska = 0.7f;
 		
 		StartCoroutine(begin());
 	}
-	private System.Collections.IEnumerator begin()
+	private IEnumerator begin()
 	{
 		g.stp.Add(this);
 		

@@ -6,16 +6,12 @@ public class storystreet : foxmovieclip
 {
 	private bool uda = false;
 
-	public storystreet()
-	{
-	}
-
 	
 	void OnEnable()
 	{
 		StartCoroutine(cekout());
 	}
-	private System.Collections.IEnumerator cekout()
+	private IEnumerator cekout()
 	{
 		if(!uda)
 		{

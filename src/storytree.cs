@@ -6,15 +6,11 @@ public class storytree : foxmovieclip
 {
 	private bool uda = false;
 
-	public storytree()
-	{
-	}
-
 	void OnEnable()
 	{
 		StartCoroutine(cekout());
 	}
-	private System.Collections.IEnumerator cekout()
+	private IEnumerator cekout()
 	{
 		if(!uda)
 		{

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class trampoline : foxmovieclip
 {
-	public trampoline()
-	{
-	}
-
 	public override void started()
 	{
 		sortinglayer = "m4";

@@ -9,15 +9,11 @@ public class tree1 : foxmovieclip
 
 	private bool uda = false;
 
-	public tree1()
-	{
-	}
-
 	void OnEnable()
 	{
 		StartCoroutine(cekout());
 	}
-	private System.Collections.IEnumerator cekout()
+	private IEnumerator cekout()
 	{
 		if(!uda)
 		{

@@ -8,15 +8,11 @@ public class tree2 : foxmovieclip
 
 	private bool uda = false;
 
-	public tree2()
-	{
-	}
-
 	void OnEnable()
 	{
 		StartCoroutine(cekout());
 	}
-	private System.Collections.IEnumerator cekout()
+	private IEnumerator cekout()
 	{
 		if(!uda)
 		{

@@ -10,15 +10,11 @@ public class voidball : enemy
 	float floatrange;
 	
 	
-	public voidball()
-	{
-	}
-	
 	public override void started()
 	{
 		StartCoroutine(begin());
 	}
-	private System.Collections.IEnumerator begin()
+	private IEnumerator begin()
 	{
 		initenemy();
 		

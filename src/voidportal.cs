@@ -4,16 +4,12 @@ using UnityEngine;
 
 public class voidportal : foxmovieclip
 {
-	public voidportal()
-	{
-	}
-	
 	public override void started()
 	{
 		g.portal = this;
 		StartCoroutine(begin());
 	}
-	private System.Collections.IEnumerator begin()
+	private IEnumerator begin()
 	{
 		x = g.p.x + 5;
 		y = 5.5f;

@@ -7,15 +7,11 @@ public class voidrock : foxmovieclip
 	private float xs;
 	private bool uda = false;
 	
-	public voidrock()
-	{
-	}
-	
 	void OnEnable()
 	{
 		StartCoroutine(cekout());
 	}
-	private System.Collections.IEnumerator cekout()
+	private IEnumerator cekout()
 	{
 		if(!uda)
 		{

@@ -1,9 +1,6 @@
 using UnityEngine;
 public class wall : foxmovieclip
 {
-	public wall()
-	{
-	}
 	public override void started()
 	{
 		// resize bounds so no person get thru walls

@@ -262,7 +262,7 @@ public class player : foxmovieclip
 		}
 		
 		trail.SetActive(true);
-		((Renderer)trail.GetComponent<TrailRenderer>()).sortingLayerName = "m3";
+		trail.GetComponent<TrailRenderer>().sortingLayerName = "m3";
 		
 
 		state = 1;

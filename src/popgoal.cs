@@ -27,7 +27,7 @@ StartCoroutine(begin());
 IEnumerator begin(){
 yield return new WaitForSeconds(1f);
 float fromvalue=20f;
-float targetvalue=(float)barwid;
+float targetvalue=barwid;
 float countingtime=.5f;
 DOTween.To(tweenupdate,fromvalue,targetvalue,countingtime).SetEase(Ease.InOutCirc).OnComplete(tweencomplete);
 }

@@ -14,7 +14,7 @@ StartCoroutine("coinsound");
 public override void loop(){
 d-=1;
 if(d==30)fox.playsound("zfanfare");
-if(d==00)fox.make("coinrain",0,0,tr,"all");
+if(d==0)fox.make("coinrain",0,0,tr,"all");
 if(g.bgnow<=10)die();
 }
 

@@ -9,56 +9,54 @@ public class start:foxmovieclip
 
 		fox.pausegame(false);		
 
-		int i=0;
-		g.afterflying=i;
-		g.avoidcount=i;	
+		g.afterflying=0;
+		g.avoidcount=0;	
 		
-		g.wordcount=i;
-		g.thingcount=i;
-		g.headcount=i;
-		g.duckcount=i;
-		g.flyd=i;
+		g.wordcount=0;
+		g.thingcount=0;
+		g.headcount=0;
+		g.duckcount=0;
+		g.flyd=0;
 		
-		g.voidenemycount=i;
-		g.enemycount=i;
+		g.voidenemycount=0;
+		g.enemycount=0;
 
 
 
 		// bg start
-		g.bgslicewhitewallindex=i;
-		g.bgslicefair2index=i;
-		g.bgslicefair1index=i;
-		g.bgslicespaceindex=i;
-		g.bgslicedeserthillsindex=i;
-		g.bgslicedesertland2index=i;
-		g.bgslicedesertland1index=i;
-		g.bgslicedesertroadindex=i;		
-		g.bgsliceparktrees2index=i;		
-		g.bgsliceparktrees1index=i;		
-		g.bgsliceparkgrass2index=i;		
-		g.bgsliceparkgrass1index=i;		
-		g.bgsliceparkpathindex=i;		
-		g.bgslicevoidindex=i;
-		g.bgslicefenceindex=i;
-		g.bgslicestreetindex=i;
+		g.bgslicewhitewallindex=0;
+		g.bgslicefair2index=0;
+		g.bgslicefair1index=0;
+		g.bgslicespaceindex=0;
+		g.bgslicedeserthillsindex=0;
+		g.bgslicedesertland2index=0;
+		g.bgslicedesertland1index=0;
+		g.bgslicedesertroadindex=0;		
+		g.bgsliceparktrees2index=0;		
+		g.bgsliceparktrees1index=0;		
+		g.bgsliceparkgrass2index=0;		
+		g.bgsliceparkgrass1index=0;		
+		g.bgsliceparkpathindex=0;		
+		g.bgslicevoidindex=0;
+		g.bgslicefenceindex=0;
+		g.bgslicestreetindex=0;
 		// bg end
 
-		g.housecount=i;
+		g.housecount=0;
 
 
 
-		g.jumpcount=i;
-		g.score=i;
-		g.got=i;
+		g.jumpcount=0;
+		g.score=0;
+		g.got=0;
 		
-		g.endgame=i;
+		g.endgame=0;
 		
 		
-		float f = 0;
-		g.nexttrap=f;
-		g.nexthelicopter=f;
-		g.xnow=f;
-		g.landingspot=f;
+		g.nexttrap=0;
+		g.nexthelicopter=0;
+		g.xnow=0;
+		g.landingspot=0;
 		
 		g.trampoline = g.adatrampoline ? 1 : 0;
 
@@ -138,15 +136,14 @@ public class start:foxmovieclip
 
 		g.targeted = null;
 		
-		bool b = false;
 
-		g.adfail = b;
+		g.adfail = false;
 
-		g.uphigh = b;
+		g.uphigh = false;
 
-		g.udainvaders = b;
+		g.udainvaders = false;
 
-		g.stopfollow = b;
+		g.stopfollow = false;
 
 		fox.resetrandom("movingenemytype");
 		g.movingenemytype.Clear();

@@ -17,9 +17,7 @@ public class storypeople : foxmovieclip
 	{
 		g.stp.Add(this);
 		
-		{
-			scaleX = scaleY = ska;
-		}
+		scaleX = scaleY = ska;
 		
 		flipX=-1;
 		sortinglayer = "m2";

@@ -21,7 +21,7 @@ public class tree1 : foxmovieclip
 
 			if(g.bgnow == 4) //fair
 			{
-				((tk2dBaseSprite)sprite).scale = new Vector3(0.5f,0.5f,0.5f);
+				sprite.scale = new Vector3(0.5f,0.5f,0.5f);
 				xadd = -0.5f + fox.randomf(2);
 				y -= fox.randomf(1);
 				fox.setpic(go, fox.getrandom<string>(g.fairtreetype, "fairtreetype"));

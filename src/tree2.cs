@@ -18,7 +18,7 @@ public class tree2 : foxmovieclip
 		{
 			if(g.bgnow == 4) // fair
 			{
-				((tk2dBaseSprite)sprite).scale = new Vector3(0.3f,0.3f,0.3f);
+				sprite.scale = new Vector3(0.3f,0.3f,0.3f);
 				xadd = fox.randomf(0.5f);
 				y-=fox.randomf(0.1f);
 				fox.setpic(go, fox.getrandom<string>(g.fairtreetype, "fairtreetype"));

@@ -89,29 +89,29 @@ public class enemy : foxmovieclip
 		{
 			if((g.multiplier>=2) && (g.nexttrap<g.xnow))
 			{
-				bool usea=true;
+				bool maketrap=true;
 				if(g.nexttrap==0)
-					usea=false;
+					maketrap=false;
 				if(g.bgnow>10 || g.uphigh || GameObject.Find("bonus5run(Clone)")!=null || commonclass.adaflyingenemy())
-					usea=false;
-				if(usea)
+					maketrap=false;
+				if(maketrap)
 				{
 					for(int n=0;n<g.en.Count;n++)
 					{
 						enemy en=g.en[n];
 						if(en.nama.Contains("bonus"))
 						{
-							usea=false;
+							maketrap=false;
 							break;
 						}
 					}
 				}
-				if(usea)
+				if(maketrap)
 				{
 					var trapname=fox.random(100)>50 ? "garbage":"cop2";
-					float gap=x+hwid+1.8f+fox.randomf(1f);
-					fox.make(trapname,gap,g.yland);
-					commonclass.setnextperson(gap+2);
+					float trapx=x+hwid+1.8f+fox.randomf(1f);
+					fox.make(trapname,trapx,g.yland);
+					commonclass.setnextperson(trapx+2);
 					g.nexttrap=g.xnow+g.trapspacing+fox.randomf(5f);
 					g.trapspacing=Mathf.Max(g.trapspacingmin,g.trapspacing-0.5f);
 				}

@@ -159,7 +159,7 @@ public class player : foxmovieclip
 
 	private enemy closeby;
 	private enemy prevperson;
-	private enemy foo;
+	private enemy nextinline;
 	
 	List<beam> beams = new List<beam>();
 	
@@ -583,7 +583,7 @@ public class player : foxmovieclip
 				{
 					// upsert head on people
 					
-					bool flag = true;
+					bool noride = true;
 
 					if (g.bgnow <= 10 || g.bgnow == 14) //landing&park&desert&fair&pencil
 					{
@@ -621,15 +621,15 @@ public class player : foxmovieclip
 							if (gap <= g.closerange)
 							{
 								// extend lines
-								flag = false;
+								noride = false;
 								
 								if (perfectstart)
 								{
-									foo = incomingperson(closeby.x);
+									nextinline = incomingperson(closeby.x);
 									perfectend = true;
-									if (foo != null)
+									if (nextinline != null)
 									{
-										gap = foo.x - (foo.wid / 2f) - (closeby.x + (closeby.wid / 2f));
+										gap = nextinline.x - (nextinline.wid / 2f) - (closeby.x + (closeby.wid / 2f));
 										if (gap <= g.closerange)
 										{
 											perfectend = false;
@@ -643,7 +643,7 @@ public class player : foxmovieclip
 								
 								if (g.headcount == 1)
 								{
-									flag = true;
+									noride = true;
 									nd = 12;
 								}
 							}
@@ -653,16 +653,16 @@ public class player : foxmovieclip
 					if (g.headcount == 1 && g.energy1 < g.energy1max && g.bgnow <= 10)
 					{
 						// force not to jump when building and energy zero
-						flag = true;
+						noride = true;
 						energybar.GetComponent<energybar>().ceknotifyenergynotenough();
 					}
 					
 					if (y > g.yland + 3f && g.yland == g.ylandnormal)
 					{
-						flag = true;
+						noride = true;
 					}
 					
-					if (!flag)
+					if (!noride)
 					{
 						nx = closeby.x;
 						ny = closeby.y + closeby.hei - 0.17f;
@@ -1309,10 +1309,10 @@ public class player : foxmovieclip
 			if  (g.uphigh)
 			{
 				// u are safe at 30000 feet					
-				enemy fruit = incomingperson(x);
-				if (fruit != null)
+				enemy ahead = incomingperson(x);
+				if (ahead != null)
 				{
-					x = fruit.x;
+					x = ahead.x;
 				}
 				y = g.yland + 0.8f;
 				ys = -0.05f;
@@ -1431,7 +1431,7 @@ public class player : foxmovieclip
 	{
 		if (g.flyd < 0)
 		{
-			bool flag = false;
+			bool someoneahead = false;
 			for (int i = 0; i < g.en.Count; i++)
 			{
 				if (g.en[i] != null)
@@ -1439,13 +1439,13 @@ public class player : foxmovieclip
 					float gapx = g.en[i].wx - g.p.wx;
 					if (gapx > 13f && gapx < 14f)
 					{
-						flag = true;
+						someoneahead = true;
 						break;
 					}
 				}
 			}
 						
-			if (flag || g.flyd < -100)
+			if (someoneahead || g.flyd < -100)
 			{
 				act = g.playername + "jump";
 				
@@ -1529,7 +1529,7 @@ public class player : foxmovieclip
 				}
 				else
 				{
-					bool flag=false;
+					bool headfound=false;
 
 					for (int i = 0; i < g.direction.Count; i++)
 					{
@@ -1538,17 +1538,17 @@ public class player : foxmovieclip
 						
 						if (hitinfo.collider.tag == "head")
 						{
-							flag = true;
+							headfound = true;
 							break;
 						}
 						
-						if (!flag)
+						if (!headfound)
 						{
 							mainraycast = hitinfo;
 						}
 					}
 					
-					if (!flag)
+					if (!headfound)
 					{
 						hitinfo = mainraycast;
 					}

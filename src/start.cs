@@ -340,42 +340,42 @@ public class start:foxmovieclip
 			&& g.nexthelicopter < g.xnow
 			&& g.enfly.Count == 0) // no more helicopter flying
 		{
-			bool b = true;
+			bool canmake = true;
 
 			if(g.nexthelicopter == 0)
 			{
 				// very first helicopter
-				b = false;
+				canmake = false;
 			}
 
 			if(g.bgnow>10 || GameObject.Find("bonus4fly(Clone)") || GameObject.Find("bonus5run(Clone)"))
 			{
-				b=false;
+				canmake=false;
 			}
 
 
 			//check if any person running near top, dont make helicopter now
-			if(b)
+			if(canmake)
 			{
 				for(int i=0;i<g.en.Count;i++)
 				{
 					enemy e=g.en[i];
 					if(e.nama.Contains("bonus"))
 					{
-						b=false;
+						canmake=false;
 						break;
 					}
 					//other characters are moving as well. dont make yet
 					if(g.movingenemytype.Contains(e.nama))
 					{
-						b=false;
+						canmake=false;
 						break;
 					}
 				}
 			}
 
 			
-			if(b)
+			if(canmake)
 			{
 				fox.make (fox.getrandom<string>(g.flyingenemytype, "flyingenemytype"), g.camxmax+3, 4.8f);
 				g.nexthelicopter = g.xnow + g.helicopterspacing + fox.randomf(20);
@@ -392,21 +392,21 @@ public class start:foxmovieclip
 	{
 		if(g.adaduck && g.nextduck < g.enemycount)
 		{
-			bool f = true;
+			bool canmake = true;
 			if(commonclass.adaflyingenemy() || g.nextbonus<20)
 			{
-				f=false;
+				canmake=false;
 			}
 			for(int i=0;i<g.en.Count;i++)
 			{
 				enemy e=g.en[i];
 				if(e.nama.Contains("bonus"))
 				{
-					f=false;
+					canmake=false;
 					break;
 				}
 			}
-			if(f)
+			if(canmake)
 			{
 				fox.make ("duck", g.camxmax+1, g.yland + 4);
 				g.nextduck = float.PositiveInfinity;
@@ -448,12 +448,12 @@ public class start:foxmovieclip
 	}
 	private void makespaceinvaders()
 	{		
-		int i = 16;
+		int count = 16;
 		float x = g.p.x - 18;
 		float spacing = 1;
 
 		GameObject prev = null;
-		for(int j=i;j>0;j--)
+		for(int j=count;j>0;j--)
 		{
 			GameObject go = fox.make ("en101", x + j*spacing, g.ylandnormal + 0.6f);
 			if(prev)
@@ -464,7 +464,7 @@ public class start:foxmovieclip
 		}
 		
 		prev = null;
-		for(int j=i-1;j>0;j--)
+		for(int j=count-1;j>0;j--)
 		{
 			GameObject go = fox.make ("en101", x + j*spacing + 0.5f*spacing, g.ylandnormal + 1.8f);
 			if(prev)
@@ -503,14 +503,14 @@ public class start:foxmovieclip
 				// kick the nerd out for multiplier
 				if(nama == "en12")
 				{
-					bool b = false;
-					while(!b)
+					bool notnerd = false;
+					while(!notnerd)
 					{
 						nama = commonclass.getrandomperson();
 						if(nama != "en12")
 						{
 							// wah, not nerd
-							b = true;
+							notnerd = true;
 						}
 					}
 				}
@@ -545,8 +545,8 @@ public class start:foxmovieclip
 				// line style
 				g.linetotal--;
 				
-				bool b = false;
-				while(!b)
+				bool fitsline = false;
+				while(!fitsline)
 				{
 					if(nama=="en9" || nama=="en36" || nama == "en37")
 					{
@@ -554,7 +554,7 @@ public class start:foxmovieclip
 					}
 					else
 					{
-						b=true;
+						fitsline=true;
 					}
 				}
 				

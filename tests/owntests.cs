@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// the rules of g, fox and commonclass that the jobs rest on
+// the rules of g, fox and commonclass that the game rests on
 public class owntests : play
 {
 	[Fact]

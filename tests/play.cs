@@ -40,7 +40,7 @@ public class play
 		frames(1, true);
 	}
 
-	// runs until the job is there, at most max frames
+	// runs until done() holds, at most max frames
 	public static void until(Func<bool> done, int max = 1200)
 	{
 		for (int i = 0; i < max && !done(); i++) frames(1);

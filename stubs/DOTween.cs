@@ -38,11 +38,7 @@ namespace DG.Tweening
 		internal void end()
 		{
 			if (killed || loops == -1) return;
-			if (!begun) begin?.Invoke(relative);
-			begun = true;
-			apply(at(loops * duration));
-			killed = true;
-			complete?.Invoke();
+			run(loops * duration);
 		}
 
 		internal void step()
@@ -55,12 +51,17 @@ namespace DG.Tweening
 			}
 			elapsed += unscaled ? Time.unscaledDeltaTime : Time.deltaTime;
 			if (elapsed < delay) return;
+			run(elapsed - delay);
+		}
+
+		// applies time t of the run, beginning it first and completing it at its end
+		void run(float t)
+		{
 			if (!begun)
 			{
 				begun = true;
 				begin?.Invoke(relative);
 			}
-			float t = elapsed - delay;
 			bool done = loops != -1 && t >= loops * duration;
 			apply(at(done ? loops * duration : t));
 			if (done)

@@ -136,7 +136,6 @@ public class start:foxmovieclip
 
 		g.targeted = null;
 		
-
 		g.adfail = false;
 
 		g.uphigh = false;
